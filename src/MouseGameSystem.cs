@@ -66,6 +66,7 @@ public class MouseGameSystem : MonoBehaviour
         }
 
         bitti = false;
+        random = -1;
         mouseWin.SetActive(false);
         mouseLose.SetActive(false);
         bizimSkor = 0;
@@ -165,7 +166,7 @@ public class MouseGameSystem : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if(MouseAnimSystem.IsBusy)
+        if(MouseAnimSystem.IsBusy || random == -1)
             return;
 
         if (Input.GetKeyDown(KeyCode.UpArrow))

@@ -91,6 +91,8 @@ public class GameTests
         {
             ui.SavasBtn.onClick.Invoke();
             Run(0.5f);
+            Input.Press(KeyCode.UpArrow);
+            Run(1 / 60f);
             Assert.Equal(("0", "0", -1), (mice.bizimPuan.text, mice.rakipPuan.text, Mouse()));
             Assert.False(mice.mouseWin.activeSelf || mice.mouseLose.activeSelf);
             for (var i = 0; i < 10; i++)
