@@ -7,12 +7,12 @@ using UnityEngine;
 public class MovingCloud : MonoBehaviour
 {
     public GameObject obje;
-    float x;
+    float startSpeed;
     public float movingSpeed = 1;
     void Start()
     {
         // Stores the configured speed so it can be restored after a stop.
-        x = movingSpeed;
+        startSpeed = movingSpeed;
     }
 
 
@@ -27,7 +27,7 @@ public class MovingCloud : MonoBehaviour
             }
 
             else{
-                movingSpeed = x;
+                movingSpeed = startSpeed;
             }
         }
     }
