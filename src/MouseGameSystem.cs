@@ -134,11 +134,9 @@ public class MouseGameSystem : MonoBehaviour
             {
                 // A miss shows the rival paw on a different slot from the mouse. The loop redraws
                 // until the two differ, so it needs at least two slots.
-                int oncekiYanlisR = random;
+                yanlisRandom = random;
 
-                yanlisRandom = oncekiYanlisR;
-
-                while (yanlisRandom == oncekiYanlisR)
+                while (yanlisRandom == random)
                 {
                     yanlisRandom = Random.Range(0, 4);
                 }
