@@ -50,7 +50,7 @@ public class UI : MonoBehaviour
     void SansFunction()
     {
         Choices.SetActive(false);
-        manager.GetComponent<GameManagerr>().Life = manager.GetComponent<GameManagerr>().Life - 1;
+        manager.Life = manager.Life - 1;
 
         if (Random.Range(0, 100) <= 50)
         {
@@ -69,18 +69,18 @@ public class UI : MonoBehaviour
             // Resets to the middle lane at unit scale, then blinks with the collider disabled so
             // the player can't be hit again immediately.
             controller.konum = 0;
-            controller.transform.localScale = new Vector3(1, 1, 1);
+            controller.transform.localScale = Vector3.one;
 
             controller.GetComponent<CharacterHit>().startBlinking = true;
             characterrr.col.enabled = false;
         }
         else
         {
-            manager.GetComponent<GameManagerr>().Life = manager.GetComponent<GameManagerr>().Life + 2;
+            manager.Life = manager.Life + 2;
 
-            if (manager.GetComponent<GameManagerr>().Life >= 9)
+            if (manager.Life >= 9)
             {
-                manager.GetComponent<GameManagerr>().Life = 9;
+                manager.Life = 9;
             }
 
 
@@ -131,11 +131,11 @@ public class UI : MonoBehaviour
         {
             if (i < manager.Life)
             {
-                kediCanlari[i].gameObject.SetActive(true);
+                kediCanlari[i].SetActive(true);
             }
             else
             {
-                kediCanlari[i].gameObject.SetActive(false);
+                kediCanlari[i].SetActive(false);
             }
 
         }
@@ -162,7 +162,7 @@ public class UI : MonoBehaviour
         else if (fightKaybetti)
         {
             Choices.SetActive(false);
-            manager.GetComponent<GameManagerr>().Life = manager.GetComponent<GameManagerr>().Life - 1;
+            manager.Life = manager.Life - 1;
 
             Vector3 karePos = controller.transform.position;
             karePos.x = CheckpointSystem.instance.GetLastCheckpoint().x;
@@ -176,7 +176,7 @@ public class UI : MonoBehaviour
             controller.konum = 0;
 
 
-            controller.transform.localScale = new Vector3(1, 1, 1);
+            controller.transform.localScale = Vector3.one;
 
             YemekLose.SetActive(true);
             StartCoroutine(yemekLoseKapat());
@@ -189,7 +189,7 @@ public class UI : MonoBehaviour
 
     public void DeactivePause()
     {
-        manager.GetComponent<GameManagerr>().Pause();
+        manager.Pause();
         // Also cancels any other pending Invoke on this component.
         CancelInvoke();
     }
