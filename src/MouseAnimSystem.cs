@@ -14,7 +14,7 @@ public class MouseAnimSystem : MonoBehaviour
         transform.DOScale(0, 0.2f).OnComplete(() =>
         {
             gameObject.SetActive(false);
-            transform.localScale = new Vector3(1, 1, 1);
+            transform.localScale = Vector3.one;
             IsBusy = false;
             onClosed();
         });
